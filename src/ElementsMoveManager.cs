@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using System;
+
+public class ElementsMoveManager : MonoBehaviour
+{
+    public static ElementsMoveManager sharedInstance;
+
+    public ElementInfo[] UIElements;
+
+    void Awake()
+    {
+        sharedInstance = this;
+    }
+
+    public ElementInfo GetPanelUIElement(string Name)
+    {
+        foreach (var el in UIElements)
+        {
+            if (el.Name == Name)
+            {
+                return el;
+            }
+        }
+        return null;
+    }
+
+    void AttachEvent(GameObject Element, EventTriggerType ett, Action<BaseEventData> callback)
+    {
+        GameObject go = Element;
+        EventTrigger trigger = go.GetComponent<EventTrigger>();
+        if (trigger == null)
+        {
+            trigger = go.AddComponent<EventTrigger>();
+        }
+        AddEventTriggerListener(trigger, ett, callback);
+    }
+
+    public void AddEventTriggerListener(EventTrigger trigger, EventTriggerType eventType, Action<BaseEventData> callback)
+    {
+        EventTrigger.Entry entry = new EventTrigger.Entry();
+        entry.eventID = eventType;
+        entry.callback.AddListener((data) => { callback(data); });
+        trigger.triggers.Add(entry);
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SoundInfo
+{
+    public string Name;
+    public string Url;
+}
