@@ -1,0 +1,4 @@
+public static class Scenes
+{
+    public const string MainScene = "Main";
+}

@@ -1,0 +1,7 @@
+public enum Side
+{
+    Left,
+    Right,
+    Up,
+    Down
+}

@@ -1,0 +1,8 @@
+public enum SwipeDirection
+{
+    Null,
+    Left,
+    Right,
+    Up,
+    Down
+}
