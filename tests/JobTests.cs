@@ -18,6 +18,8 @@ public class JobTests
         Console.SetOut(log);
         PlayerPrefs.DeleteAll();
         AppStore.Paid = false;
+        Screen.width = 1080;
+        Screen.height = 1920;
         Environment.SetEnvironmentVariable("WEB_HOST", webHost);
         typeof(PanelInfo).GetField("alertShown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
@@ -191,7 +193,6 @@ public class JobTests
         Run("resize 720 1280\nwait 0.1");
         At(792, 0, "Panel");
         Assert.Equal(new Vector2(0, -1024), Get<PopupInfo>("Popup").HidePos);
-        Run("resize 1080 1920");
     }
 
     [Theory]
