@@ -272,6 +272,7 @@ public class JobTests
         var bell = Track("bell");
         Run("click bell.loop\nclick bell.play\nwait 1.2");
         Assert.True(bell.audioSource.isPlaying);
+        Assert.InRange(bell.audioSource.time, 0.1f, 0.3f);
         Assert.Equal("loop-on", Get<Image>("bell.loop").sprite.name);
         Assert.InRange(bell.audioSource.volume, 0.001f, 0.2f);
         Run("click bell.loop");
