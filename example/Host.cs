@@ -14,6 +14,7 @@ public static class Host
     public const string SoundListURL = "https://sounds.example/cmsgames/SoundList.php";
     public static readonly string[] Tracks = { "bell", "rain" };
     public static string Scene;
+    const string Usage = "usage: click NAME, drag NAME left|right|up|down, type NAME TEXT, wait SECONDS, resize W H, show NAME (a NAME of this scene)";
 
     static readonly Dictionary<string, GameObject> objects = new();
     static readonly List<RectTransform> fullScreen = new();
@@ -75,7 +76,7 @@ public static class Host
             return "";
         }
         var go = words.Length > 1 ? Find(words[1]) : null;
-        if (go == null) return "usage: click NAME, drag NAME left|right|up|down, type NAME TEXT, wait SECONDS, resize W H, show NAME (NAME of this scene)";
+        if (go == null) return Usage;
         if (words[0] is "click" or "drag" && !go.activeInHierarchy) return go.name + " is not active";
         switch (words[0])
         {
@@ -110,7 +111,7 @@ public static class Host
                 return $"{go.name}: active {go.activeInHierarchy}, position {go.transform.anchoredPosition}"
                     + (text == null ? "" : $", text \"{text}\"") + (sprite == null ? "" : $", sprite {sprite}");
         }
-        return "usage: click NAME, drag NAME left|right|up|down, type NAME TEXT, wait SECONDS, resize W H, show NAME";
+        return Usage;
     }
 
     static GameObject Make(string name, GameObject parent, bool isFullScreen = false)
