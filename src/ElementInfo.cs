@@ -156,7 +156,7 @@ public class ElementInfo : MonoBehaviour, IMoveElement, INavigation
     public virtual void Start()
     {
         ClosePos = PanelPlacer.GetPanelHidePosition(CloseSide, Element.rect, ClosePercentage);
-        GetComponent<RectTransform>().anchoredPosition = ClosePos;
+        GetComponent<RectTransform>().anchoredPosition = isOpen ? OriginPos : ClosePos;
     }
 
     IEnumerator ChangeHidePositions()

@@ -71,5 +71,9 @@ public class PopupInfo : ElementInfo
         isScene = false;
         base.Start();
         HidePos = PanelPlacer.GetPanelHidePosition(HideSide, Element.rect, HidePercentage);
+        if (isOpen && isHide)
+        {
+            Element.anchoredPosition = HidePos;
+        }
     }
 }

@@ -6,6 +6,7 @@ using System;
 
 public class SoundListDownloader : IFetchData<string>
 {
+    public const string ErrorAnswer = "Server error. Try again later.";
     private readonly string AudioListPrefsKey;
     private readonly string URL;
 
@@ -37,7 +38,7 @@ public class SoundListDownloader : IFetchData<string>
         // Error checking
         if (www.isNetworkError || www.isHttpError)
         {
-            Value = "Server error. Try again later.";
+            Value = ErrorAnswer;
         }
         else
         {

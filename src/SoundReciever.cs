@@ -28,7 +28,7 @@ public class SoundReciever : IFetchData<SoundInfos>
         
         SoundInfos soundInfos = null;
 
-        if (Result != UptodateAnswer)
+        if (Result != UptodateAnswer && Result != SoundListDownloader.ErrorAnswer)
         { 
             PlayerPrefs.SetString(PlayerPrefsName, Result);
         }

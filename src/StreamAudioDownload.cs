@@ -23,7 +23,7 @@ public class StreamAudioDownload : AudioDownload
 
         AudioClip a = null;
 
-        while (file.downloadProgress < 0.1f)
+        while (file.downloadProgress < 0.1f && !file.isDone)
             yield return 0;
 
         a = Decoder.audioClip;

@@ -193,6 +193,9 @@ public class JobTests
         Run("resize 720 1280\nwait 0.1");
         At(792, 0, "Panel");
         Assert.Equal(new Vector2(0, -1024), Get<PopupInfo>("Popup").HidePos);
+        Run("click OpenPanel\nwait 0.1\nclick PopupTitle\nwait 1.2\nclick PopupTitle\nwait 1.2\nresize 1080 1920\nwait 0.1");
+        At(0, 0, "Panel");
+        At(0, -1536, "Popup");
     }
 
     [Theory]
@@ -228,6 +231,10 @@ public class JobTests
         Assert.Contains("UpToDate", log.ToString());
         Environment.SetEnvironmentVariable("WEB_HOST", "http://127.0.0.1:1");
         Start(true);
+        WaitFor(() => log.ToString().Contains("Server error"));
+        Assert.StartsWith("[{\"Name\":\"bell\"", PlayerPrefs.GetString("AudioList"));
+        PlayerPrefs.DeleteAll();
+        Start(true);
         WaitFor(() => Get<Text>("Message").text.EndsWith("Extra Sounds will not be downloaded"));
     }
 
@@ -245,6 +252,10 @@ public class JobTests
         WaitFor(() => clip != null && bytes != null);
         Assert.Equal(1f, clip.length, 2);
         Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "sounds", "bell.ogg")), bytes);
+        var answered = false;
+        Environment.SetEnvironmentVariable("WEB_HOST", "http://127.0.0.1:1");
+        AudioControl.sharedInstance.StartCoroutine(download.GetData(c => answered = c == null));
+        WaitFor(() => answered);
     }
 
     [Fact]

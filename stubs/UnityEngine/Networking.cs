@@ -55,7 +55,7 @@ namespace UnityEngine.Networking
         public bool isHttpError { get; private set; }
         public string error { get; private set; }
         public bool isDone => operation.isDone;
-        public float downloadProgress => isDone ? 1 : 0;
+        public float downloadProgress => isDone && !isNetworkError ? 1 : 0;
 
         public UnityWebRequest(string url, string method)
         {
