@@ -5,11 +5,11 @@ using System;
 
 public class StreamAudioDownload : AudioDownload
 {
-    AudioSource aas;
+    AudioSource audioSource;
 
-    public StreamAudioDownload(string URL,AudioSource aas) : base(URL)
+    public StreamAudioDownload(string URL,AudioSource audioSource) : base(URL)
     {
-        this.aas = aas;
+        this.audioSource = audioSource;
     }
 
     public override IEnumerator GetData(Action<AudioClip> Callback)
@@ -21,14 +21,10 @@ public class StreamAudioDownload : AudioDownload
         file.downloadHandler = Decoder;
         file.SendWebRequest();
 
-        AudioClip a = null;
-
         while (file.downloadProgress < 0.1f && !file.isDone)
             yield return 0;
 
-        a = Decoder.audioClip;
-
-        Callback(a);
+        Callback(Decoder.audioClip);
 
         yield return 0;
     }
