@@ -26,15 +26,14 @@ public class ElementsMoveManager : MonoBehaviour
         return null;
     }
 
-    void AttachEvent(GameObject Element, EventTriggerType ett, Action<BaseEventData> callback)
+    void AttachEvent(GameObject Element, EventTriggerType eventType, Action<BaseEventData> callback)
     {
-        GameObject go = Element;
-        EventTrigger trigger = go.GetComponent<EventTrigger>();
+        EventTrigger trigger = Element.GetComponent<EventTrigger>();
         if (trigger == null)
         {
-            trigger = go.AddComponent<EventTrigger>();
+            trigger = Element.AddComponent<EventTrigger>();
         }
-        AddEventTriggerListener(trigger, ett, callback);
+        AddEventTriggerListener(trigger, eventType, callback);
     }
 
     public void AddEventTriggerListener(EventTrigger trigger, EventTriggerType eventType, Action<BaseEventData> callback)
