@@ -7,6 +7,5 @@ public abstract class ElementTrigger : MonoBehaviour
 
     public virtual void Trigger()
     {
-        _ = Navigation.sharedInstance.MoveActive;
     }
 }
