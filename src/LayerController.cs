@@ -27,7 +27,7 @@ public class LayerController : MonoBehaviour
 
 
         shop = gameObject.AddComponent<Shop>();
-        shop.p_Shop(BuyButton, RestoreButton, BuyPrice);
+        shop.Init(BuyButton, RestoreButton, BuyPrice);
         shop.onStart();
     }
 }

@@ -8,7 +8,7 @@ public class Shop : MonoBehaviour
     private Button buyButton, restoreButton;
     private Text price;
 
-    public void p_Shop(Button buy, Button restore, Text price)
+    public void Init(Button buy, Button restore, Text price)
     {
         buyButton = buy;
         restoreButton = restore;
