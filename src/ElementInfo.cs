@@ -87,7 +87,7 @@ public class ElementInfo : MonoBehaviour, IMoveElement, INavigation
         CoroutineStart();
         if (!isScene)
         {
-            while (!(time >= 1) && !(Mathf.Abs(Vector2.Distance(Element.anchoredPosition, desiredPos)) < 0.01f))
+            while (time < 1 && Vector2.Distance(Element.anchoredPosition, desiredPos) >= 0.01f)
             {
                 yield return new WaitForEndOfFrame();
 

@@ -50,7 +50,7 @@ public class PopupInfo : ElementInfo
         var time = 0f;
         var desiredPos = HidePos;
 
-        while (!(time >= 1) && !(Mathf.Abs(Vector2.Distance(Element.anchoredPosition, desiredPos)) < 0.01f))
+        while (time < 1 && Vector2.Distance(Element.anchoredPosition, desiredPos) >= 0.01f)
         {
             yield return new WaitForEndOfFrame();
 
