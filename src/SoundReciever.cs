@@ -24,8 +24,6 @@ public class SoundReciever : IFetchData<SoundInfos>
         {
             Result = result;
         }));
-        var Answer = "";
-        
         SoundInfos soundInfos = null;
 
         if (Result != UptodateAnswer && Result != SoundListDownloader.ErrorAnswer)
@@ -33,7 +31,7 @@ public class SoundReciever : IFetchData<SoundInfos>
             PlayerPrefs.SetString(PlayerPrefsName, Result);
         }
 
-        Answer = "{\"Sounds\":" + PlayerPrefs.GetString(PlayerPrefsName) + "}";
+        var Answer = "{\"Sounds\":" + PlayerPrefs.GetString(PlayerPrefsName) + "}";
 
         try
         {
