@@ -163,7 +163,7 @@ public static class Host
 
     static void BuildMain()
     {
-        var root = Make("Main", null);
+        var root = Make(Scenes.MainScene, null);
         var navigation = root.AddComponent<Navigation>();
         navigation.MenuGroup = Make("MenuGroup", root);
         MakeButton("BackButton", navigation.MenuGroup).onClick.AddListener(navigation.Back);

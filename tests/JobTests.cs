@@ -62,7 +62,7 @@ public class JobTests
         Assert.False(Host.Find("InputLayer").activeSelf);
         Assert.Equal("$1.99", Get<Text>("Price").text);
         Start(true);
-        Assert.Equal("Main", Host.Scene);
+        Assert.Equal(Scenes.MainScene, Host.Scene);
     }
 
     [Fact]
@@ -104,7 +104,7 @@ public class JobTests
         AppStore.Paid = true;
         Run("click Buy\nwait 0.1");
         Assert.True(LoginControl.CheckActivate());
-        Assert.Equal("Main", Host.Scene);
+        Assert.Equal(Scenes.MainScene, Host.Scene);
     }
 
     [Fact]
